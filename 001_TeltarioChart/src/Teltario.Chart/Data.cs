@@ -14,6 +14,7 @@ public class DateLineData : Data
 {
     public string[] TimeLine { get; set; }
     public string[] LegendArray { get; set; }
+    public Series[] SeriesArray { get; set; }
     public DateLineData()
     {
     }

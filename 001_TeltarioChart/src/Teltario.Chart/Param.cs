@@ -1,5 +1,7 @@
 using Teltario.Chart;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Serialization;
 using System.Drawing;
 
 namespace Teltario.Chart;
@@ -376,6 +378,7 @@ public enum EChartType
 /// <summary>
 /// 坐标轴类型枚举
 /// </summary>
+[JsonConverter(typeof(StringEnumConverter), typeof(CamelCaseNamingStrategy))]
 public enum AxisType
 {
     Value,      // 数值轴
@@ -386,6 +389,7 @@ public enum AxisType
 /// <summary>
 /// 坐标轴标题位置枚举
 /// </summary>
+[JsonConverter(typeof(StringEnumConverter), typeof(CamelCaseNamingStrategy))]
 public enum NameLocationType
 {
     Start,  // 起始位置
@@ -396,6 +400,7 @@ public enum NameLocationType
 /// <summary>
 /// 坐标轴位置枚举
 /// </summary>
+[JsonConverter(typeof(StringEnumConverter), typeof(CamelCaseNamingStrategy))]
 public enum AxisPositionType
 {
     Left,

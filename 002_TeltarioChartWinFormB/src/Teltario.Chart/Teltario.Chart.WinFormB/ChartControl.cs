@@ -167,14 +167,24 @@ namespace Teltario.Chart.WinForm
 				switch (param.ChartType)
 				{
 					case EChartType.Line:
+						var lineParam = param as LineChartParam;
+						_chartParam.ChartOption.Add("xAxis", JToken.FromObject(lineParam.XAxis));
+						_chartParam.ChartOption.Add("yAxis", JToken.FromObject(lineParam.YAxis));
+						_chartParam.ChartOption.Add("smooth", lineParam.Smooth);
+						_chartParam.ChartOption.Add("stackGroup", lineParam.StackGroup);
+						_chartParam.ChartOption.Add("yAxisFormat", lineParam.YAxisFormat);
 						_methodName = "showLine";
 						break;
 
 					case EChartType.Bar:
+						var barParam = param as BarChartParam;
+						_chartParam.ChartOption.Add("xAxis", JToken.FromObject(barParam.XAxis));
+						_chartParam.ChartOption.Add("yAxis", JToken.FromObject(barParam.YAxis));
 						_methodName = "showBar";
 						break;
 
 					case EChartType.Pie:
+						_chartParam.ChartOption.Add("animation", (param as PieChartParam).Animation);
 						_methodName = "showPie";
 						break;
 
@@ -187,14 +197,25 @@ namespace Teltario.Chart.WinForm
 						break;
 
 					case EChartType.Scatter:
+						var scatterParam = param as ScatterChartParam;
+						_chartParam.ChartOption.Add("xAxis", JToken.FromObject(scatterParam.XAxis));
+						_chartParam.ChartOption.Add("yAxis", JToken.FromObject(scatterParam.YAxis));
 						_methodName = "showScatter";
 						break;
 
 					case EChartType.Line3D:
+						var partialDischargeParam = param as PartialDischargeParam;
+						_chartParam.ChartOption.Add("xAxis3D", JToken.FromObject(partialDischargeParam.XAxis));
+						_chartParam.ChartOption.Add("yAxis3D", JToken.FromObject(partialDischargeParam.YAxis));
+						_chartParam.ChartOption.Add("zAxis3D", JToken.FromObject(partialDischargeParam.ZAxis));
 						_methodName = "showLine3D";
 						break;
 
 					case EChartType.Scatter3D:
+						var scatter3DParam = param as Scatter3DChartParam;
+						_chartParam.ChartOption.Add("xAxis3D", JToken.FromObject(scatter3DParam.XAxis));
+						_chartParam.ChartOption.Add("yAxis3D", JToken.FromObject(scatter3DParam.YAxis));
+						_chartParam.ChartOption.Add("zAxis3D", JToken.FromObject(scatter3DParam.ZAxis));
 						_methodName = "showScatter3D";
 						break;
 
