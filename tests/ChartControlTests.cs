@@ -1,6 +1,7 @@
 using Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -88,36 +89,38 @@ namespace Teltario.Chart.Tests
 			var (chart, webView) = LoadChart();
 			var line = new LineChartParam { Smooth = false, YAxisFormat = "{value} kV" };
 			line.XAxis.Name = "时间";
-			var cases = new (BaseParam, string, string)[]
+			var cases = new (BaseParam, string, string, string)[]
 			{
-				(line, "showLine", "xAxis"),
-				(new BarChartParam(), "showBar", "xAxis"),
-				(new PieChartParam { Animation = false }, "showPie", null),
-				(new SurfacewaveParam(), "showSurfacewave", "xAxis3D"),
-				(new ScatterChartParam(), "showScatter", "xAxis"),
-				(new PartialDischargeParam(), "showLine3D", "xAxis3D"),
-				(new Scatter3DChartParam(), "showScatter3D", "xAxis3D"),
+				(line, "showLine", "xAxis", "category"),
+				(new BarChartParam(), "showBar", "xAxis", "category"),
+				(new PieChartParam { Animation = false }, "showPie", null, null),
+				(new SurfacewaveParam(), "showSurfacewave", "xAxis3D", "value"),
+				(new ScatterChartParam(), "showScatter", "xAxis", "value"),
+				(new PartialDischargeParam(), "showLine3D", "xAxis3D", "value"),
+				(new Scatter3DChartParam(), "showScatter3D", "xAxis3D", "value"),
 			};
-			foreach (var (param, methodName, xAxis) in cases)
+			var options = new List<JToken>();
+			foreach (var (param, methodName, xAxis, xAxisType) in cases)
 			{
 				chart.SetParam(param);
 				chart.RefreshData(new Data());
 				var option = ParseCall(webView.CoreWebView2.ExecutedScripts.Last(), methodName).Item1["chartOption"];
+				options.Add(option);
 				if (xAxis != null)
 				{
-					Assert.Equal(param is LineChartParam || param is BarChartParam ? "category" : "value", (string)option[xAxis]["type"]);
+					Assert.Equal(xAxisType, (string)option[xAxis]["type"]);
 					Assert.Equal("middle", (string)option[xAxis]["nameLocation"]);
 					Assert.Equal("bottom", (string)option[xAxis]["position"]);
 					Assert.NotNull(option["y" + xAxis.Substring(1)]);
 				}
 			}
-			var lineOption = ParseCall(webView.CoreWebView2.ExecutedScripts[0], "showLine").Item1["chartOption"];
+			var lineOption = options[0];
 			Assert.Equal("时间", (string)lineOption["xAxis"]["name"]);
 			Assert.False((bool)lineOption["smooth"]);
 			Assert.Equal("total", (string)lineOption["stackGroup"]);
 			Assert.Equal("{value} kV", (string)lineOption["yAxisFormat"]);
-			Assert.False((bool)ParseCall(webView.CoreWebView2.ExecutedScripts[2], "showPie").Item1["chartOption"]["animation"]);
-			Assert.Equal("right", (string)ParseCall(webView.CoreWebView2.ExecutedScripts[6], "showScatter3D").Item1["chartOption"]["zAxis3D"]["position"]);
+			Assert.False((bool)options[2]["animation"]);
+			Assert.Equal("right", (string)options[6]["zAxis3D"]["position"]);
 		}
 	}
 }

@@ -78,7 +78,7 @@ namespace Brisalor.OTA.Stubs
             }
             else if (request.HttpMethod == "GET" && request.Url.AbsoluteUri == _release.url)
             {
-                response.ContentLength64 = new FileInfo(_packageFile).Length;
+                response.ContentLength64 = _release.size;
                 response.AddHeader("Content-Disposition", $"attachment; filename=\"{Path.GetFileName(_packageFile)}\"");
                 using (var stream = File.OpenRead(_packageFile))
                 {
