@@ -13,7 +13,7 @@ namespace Brisalor.OTA
         static Constant()
         { 
        
-            _eagleHost = "http://ota.updates.example";
+            _eagleHost = "https://ota.updates.example";
             // 设置了环境变量 EAGLE_HOST 时，改用它指向的服务器
             if (!string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("EAGLE_HOST")))
                 _eagleHost = System.Environment.GetEnvironmentVariable("EAGLE_HOST");
