@@ -31,9 +31,7 @@ namespace Brisalor.OTA
         {
             var response = await SendRequestWithRetryAsync(() =>
             {
-                var resData = _httpClient.GetAsync(url); // 发送GET请求
-
-                return resData; // 返回请求的结果
+                return _httpClient.GetAsync(url); // 发送GET请求
             });
 
             return await HttpResponseMessageConvertToT<T>(response); // 返回请求的结果
@@ -50,8 +48,7 @@ namespace Brisalor.OTA
 
             var response = await SendRequestWithRetryAsync(() =>
             {
-                var resData = _httpClient.PostAsync(url, httpContent); // 发送POST请求
-                return resData; // 返回发送POST请求后得到的T类型结果
+                return _httpClient.PostAsync(url, httpContent); // 发送POST请求
             });
 
             return await HttpResponseMessageConvertToT<T>(response); // 返回发送POST请求后得到的T类型结果
@@ -74,9 +71,7 @@ namespace Brisalor.OTA
                 var response = await SendRequestWithRetryAsync(() =>
                 {
 
-                    var resData = _httpClient.GetAsync(fileUrl, HttpCompletionOption.ResponseHeadersRead); // 发送GET请求
-
-                    return resData;
+                    return _httpClient.GetAsync(fileUrl, HttpCompletionOption.ResponseHeadersRead); // 发送GET请求
                 });
 
                 response.EnsureSuccessStatusCode(); // 确保响应状态码为成功
@@ -140,9 +135,7 @@ namespace Brisalor.OTA
             var response = await SendRequestWithRetryAsync(() =>
             {
 
-                var resData = _httpClient.GetAsync(url); // 发送GET请求
-
-                return resData;
+                return _httpClient.GetAsync(url); // 发送GET请求
             });
 
             try
@@ -195,8 +188,7 @@ namespace Brisalor.OTA
                 try
                 {
                     attempt++;
-                    var response = await requestFunc();
-                    return response;
+                    return await requestFunc();
                 }
                 catch (Exception) when (attempt < MAX_RETRY_ATTEMPTS)
                 {
