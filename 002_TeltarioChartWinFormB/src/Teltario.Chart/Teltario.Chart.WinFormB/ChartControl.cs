@@ -50,10 +50,10 @@ namespace Teltario.Chart.WinForm
 
 		private void CoreWebView2_WebMessageReceived(object sender, CoreWebView2WebMessageReceivedEventArgs e)
 		{
-			var messageJson = e.TryGetWebMessageAsString(); 
-			if (messageJson.StartsWith("data:image/png;base64,"))
+			var message = e.TryGetWebMessageAsString(); 
+			if (message.StartsWith("data:image/png;base64,"))
 			{
-				ProcessImageData(messageJson);
+				ProcessImageData(message);
 			} 
 		}
 
